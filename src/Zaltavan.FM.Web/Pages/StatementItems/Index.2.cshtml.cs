@@ -13,7 +13,7 @@ using Volo.Abp.AspNetCore.Mvc.UI.Bootstrap.TagHelpers.Form;
 
 namespace Zaltavan.FM.Web.Pages.StatementItems
 {
-    public class IndexModel : AbpPageModel
+    public partial class IndexModel
     {
         private readonly IStatementItemAppService _statementItemAppService;
         private readonly IStatementAppService _statementAppService;

@@ -1,0 +1,6 @@
+namespace Zaltavan.FM.Files;
+
+public static class FMFileContainerNames
+{
+    public const string ChargeItem = "charge-item";
+}
