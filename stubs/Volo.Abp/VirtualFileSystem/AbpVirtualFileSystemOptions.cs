@@ -20,10 +20,12 @@ public class VirtualFileSetList : List<Assembly>
     }
 
     /// <summary>
-    /// One provider over every set's files below <paramref name="root"/>.
+    /// One provider over every set's files, or those below <paramref name="root"/>.
     /// </summary>
-    public IFileProvider GetFileProvider(string root = "")
+    public IFileProvider GetFileProvider(string root = null)
     {
-        return new CompositeFileProvider(this.Select(a => new ManifestEmbeddedFileProvider(a, root)));
+        return new CompositeFileProvider(this
+            .Where(a => root == null || new ManifestEmbeddedFileProvider(a).GetDirectoryContents(root).Exists)
+            .Select(a => root == null ? new ManifestEmbeddedFileProvider(a) : new ManifestEmbeddedFileProvider(a, root)));
     }
 }
