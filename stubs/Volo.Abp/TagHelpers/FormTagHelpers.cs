@@ -93,7 +93,8 @@ public class AbpInputTagHelper : AbpFormTagHelper
 
 /// <summary>
 /// A select whose items are asp-items, else those of the model property that [SelectItems] names, else
-/// the enum's values named by the "Enum:&lt;Type&gt;:&lt;value&gt;" texts where they exist.
+/// the enum's values named by the "Enum:&lt;Type&gt;:&lt;value&gt;" texts where they exist; a nullable
+/// property gets an empty choice first.
 /// </summary>
 [HtmlTargetElement("abp-select", TagStructure = TagStructure.WithoutEndTag)]
 public class AbpSelectTagHelper : AbpFormTagHelper
@@ -109,25 +110,23 @@ public class AbpSelectTagHelper : AbpFormTagHelper
     public override Task ProcessAsync(TagHelperContext context, TagHelperOutput output)
     {
         var itemsProperty = GetAttribute<SelectItemsAttribute>()?.ItemsListPropertyName;
-        var items = AspItems
-                    ?? (itemsProperty == null
-                        ? GetEnumItems()
-                        : (IEnumerable<SelectListItem>)AspFor.ModelExplorer.Container.Model.GetType().GetProperty(itemsProperty)!
-                            .GetValue(AspFor.ModelExplorer.Container.Model));
+        var items = (AspItems
+                     ?? (itemsProperty == null
+                         ? GetEnumItems()
+                         : (IEnumerable<SelectListItem>)AspFor.ModelExplorer.Container.Model.GetType().GetProperty(itemsProperty)!
+                             .GetValue(AspFor.ModelExplorer.Container.Model))).ToList();
+        if (AspFor.Metadata.IsNullableValueType && items.All(item => item.Value != string.Empty))
+        {
+            items.Insert(0, new SelectListItem(string.Empty, string.Empty));
+        }
+
         return RenderAsync(new SelectTagHelper(Generator) { For = AspFor, Items = items, ViewContext = ViewContext }, "select", output);
     }
 
     private IEnumerable<SelectListItem> GetEnumItems()
     {
         var enumType = AspFor.Metadata.UnderlyingOrModelType;
-        var items = Enum.GetValues(enumType).Cast<object>()
-            .Select(value => new SelectListItem(L[$"Enum:{enumType.Name}:{(int)value}"].ResourceNotFound ? value.ToString() : L[$"Enum:{enumType.Name}:{(int)value}"], value.ToString()))
-            .ToList();
-        if (AspFor.Metadata.IsNullableValueType)
-        {
-            items.Insert(0, new SelectListItem(string.Empty, string.Empty));
-        }
-
-        return items;
+        return Enum.GetValues(enumType).Cast<object>()
+            .Select(value => new SelectListItem(L[$"Enum:{enumType.Name}:{(int)value}"].ResourceNotFound ? value.ToString() : L[$"Enum:{enumType.Name}:{(int)value}"], value.ToString()));
     }
 }
