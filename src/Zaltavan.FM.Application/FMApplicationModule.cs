@@ -1,3 +1,7 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Volo.Abp;
 using Volo.Abp.AutoMapper;
 using Volo.Abp.Modularity;
 
@@ -7,4 +11,18 @@ namespace Zaltavan.FM;
 [DependsOn(typeof(AbpAutoMapperModule))]
 public class FMApplicationModule : AbpModule
 {
+    public override void ConfigureServices(ServiceConfigurationContext context)
+    {
+        var connectionString = context.Services.GetConfiguration().GetConnectionString("Default");
+        context.Services.AddDbContext<FMDbContext>(options => options.UseSqlite(connectionString));
+
+        Configure<AbpAutoMapperOptions>(options => options.AddMaps<FMApplicationModule>());
+        context.Services.AddAutoMapperObjectMapper<FMApplicationModule>();
+    }
+
+    public override void OnApplicationInitialization(ApplicationInitializationContext context)
+    {
+        using var scope = context.ServiceProvider.CreateScope();
+        scope.ServiceProvider.GetRequiredService<FMDbContext>().Database.EnsureCreated();
+    }
 }
