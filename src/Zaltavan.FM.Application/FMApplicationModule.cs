@@ -11,6 +11,12 @@ namespace Zaltavan.FM;
 [DependsOn(typeof(AbpAutoMapperModule))]
 public class FMApplicationModule : AbpModule
 {
+    public override void PreConfigureServices(ServiceConfigurationContext context)
+    {
+        // Lets MVC find FMListController in this assembly.
+        PreConfigure<IMvcBuilder>(builder => builder.AddApplicationPartIfNotExists(typeof(FMApplicationModule).Assembly));
+    }
+
     public override void ConfigureServices(ServiceConfigurationContext context)
     {
         var connectionString = context.Services.GetConfiguration().GetConnectionString("Default");
