@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using AutoMapper;
 using Microsoft.EntityFrameworkCore;
@@ -11,7 +13,7 @@ namespace Zaltavan.FM;
 
 /// <summary>
 /// Get, create, update and a filtered, paged list (oldest first) of one entity; each area adds its
-/// filter and, in BeforeSaveAsync, its rules.
+/// rules in BeforeSaveAsync.
 /// </summary>
 public abstract class FMCrudAppService<TEntity, TDto, TCreateDto, TUpdateDto, TGetListInput>
     where TEntity : FMEntity
@@ -53,7 +55,34 @@ public abstract class FMCrudAppService<TEntity, TDto, TCreateDto, TUpdateDto, TG
         return new PagedResultDto<TDto>(totalCount, Mapper.Map<List<TEntity>, List<TDto>>(entities));
     }
 
-    protected abstract IQueryable<TEntity> ApplyFilter(IQueryable<TEntity> query, TGetListInput input);
+    /// <summary>
+    /// Applies each filter the input holds to the entity's property of the same name: a text is contained
+    /// in it, XMin and XMax bound X inclusively, any other value equals it. Unset filters, and those the
+    /// entity has no property for, are skipped.
+    /// </summary>
+    protected virtual IQueryable<TEntity> ApplyFilter(IQueryable<TEntity> query, TGetListInput input)
+    {
+        var entity = Expression.Parameter(typeof(TEntity));
+        foreach (var filter in typeof(TGetListInput).GetProperties().Where(p => !typeof(PagedResultRequestDto).GetProperties().Any(x => x.Name == p.Name)))
+        {
+            var value = filter.GetValue(input);
+            var property = typeof(TEntity).GetProperty(Regex.Replace(filter.Name, "(Min|Max)$", string.Empty));
+            if (value == null || value is string text && string.IsNullOrWhiteSpace(text) || property == null)
+            {
+                continue;
+            }
+
+            Expression left = Expression.Convert(Expression.Property(entity, property), filter.PropertyType);
+            Expression right = Expression.Property(Expression.Constant(input), filter);
+            Expression condition = filter.PropertyType == typeof(string) ? Expression.Call(left, nameof(string.Contains), null, right)
+                : filter.Name.EndsWith("Min") ? Expression.GreaterThanOrEqual(left, right)
+                : filter.Name.EndsWith("Max") ? Expression.LessThanOrEqual(left, right)
+                : Expression.Equal(left, right);
+            query = query.Where(Expression.Lambda<Func<TEntity, bool>>(condition, entity));
+        }
+
+        return query;
+    }
 
     /// <summary>
     /// Runs for a new entity (already added, so its Id is set) and for an updated one, before saving.

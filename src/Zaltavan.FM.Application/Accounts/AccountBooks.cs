@@ -37,25 +37,6 @@ public class AccountBookAppService
     {
     }
 
-    protected override IQueryable<AccountBook> ApplyFilter(IQueryable<AccountBook> query, GetAccountBooksInput input)
-    {
-        return query
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Name), x => x.Name.Contains(input.Name))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Alias), x => x.Alias.Contains(input.Alias))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.DisplayName), x => x.DisplayName.Contains(input.DisplayName))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.SerialNumber), x => x.SerialNumber.Contains(input.SerialNumber))
-            .WhereIf(input.StartUsingDateMin.HasValue, x => x.StartUsingDate >= input.StartUsingDateMin)
-            .WhereIf(input.StartUsingDateMax.HasValue, x => x.StartUsingDate <= input.StartUsingDateMax)
-            .WhereIf(input.ValidityBeginDateMin.HasValue, x => x.ValidityBeginDate >= input.ValidityBeginDateMin)
-            .WhereIf(input.ValidityBeginDateMax.HasValue, x => x.ValidityBeginDate <= input.ValidityBeginDateMax)
-            .WhereIf(input.ValidityEndDateMin.HasValue, x => x.ValidityEndDate >= input.ValidityEndDateMin)
-            .WhereIf(input.ValidityEndDateMax.HasValue, x => x.ValidityEndDate <= input.ValidityEndDateMax)
-            .WhereIf(input.OwnerId.HasValue, x => x.OwnerId == input.OwnerId)
-            .WhereIf(input.IsActive.HasValue, x => x.IsActive == input.IsActive)
-            .WhereIf(input.DisplayOrderMin.HasValue, x => x.DisplayOrder >= input.DisplayOrderMin)
-            .WhereIf(input.DisplayOrderMax.HasValue, x => x.DisplayOrder <= input.DisplayOrderMax);
-    }
-
     /// <summary>
     /// Replaces the book's parent-to-child relations with the posted parents and children.
     /// </summary>
@@ -83,13 +64,5 @@ public class AccountBookRelationsAppService
     public AccountBookRelationsAppService(FMDbContext dbContext, IMapper mapper)
         : base(dbContext, mapper)
     {
-    }
-
-    protected override IQueryable<AccountBookRelation> ApplyFilter(IQueryable<AccountBookRelation> query, GetAccountBookRelationsInput input)
-    {
-        return query
-            .WhereIf(input.MasterId.HasValue, x => x.MasterId == input.MasterId)
-            .WhereIf(input.SlaveId.HasValue, x => x.SlaveId == input.SlaveId)
-            .WhereIf(input.RelationType.HasValue, x => x.RelationType == input.RelationType);
     }
 }

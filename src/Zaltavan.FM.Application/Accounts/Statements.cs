@@ -66,38 +66,6 @@ public class StatementAppService
         await DbContext.SaveChangesAsync();
         return Mapper.Map<Statement, StatementDto>(statement);
     }
-
-    protected override IQueryable<Statement> ApplyFilter(IQueryable<Statement> query, GetStatementsInput input)
-    {
-        return query
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Name), x => x.Name.Contains(input.Name))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Alias), x => x.Alias.Contains(input.Alias))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.DisplayName), x => x.DisplayName.Contains(input.DisplayName))
-            .WhereIf(input.CheckingDateTimeMin.HasValue, x => x.CheckingDateTime >= input.CheckingDateTimeMin)
-            .WhereIf(input.CheckingDateTimeMax.HasValue, x => x.CheckingDateTime <= input.CheckingDateTimeMax)
-            .WhereIf(input.BeginTimeMin.HasValue, x => x.BeginTime >= input.BeginTimeMin)
-            .WhereIf(input.BeginTimeMax.HasValue, x => x.BeginTime <= input.BeginTimeMax)
-            .WhereIf(input.EndTimeMin.HasValue, x => x.EndTime >= input.EndTimeMin)
-            .WhereIf(input.EndTimeMax.HasValue, x => x.EndTime <= input.EndTimeMax)
-            .WhereIf(!string.IsNullOrWhiteSpace(input.SerialNumber), x => x.SerialNumber.Contains(input.SerialNumber))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Currency), x => x.Currency.Contains(input.Currency))
-            .WhereIf(input.BeginningBalanceMin.HasValue, x => x.BeginningBalance >= input.BeginningBalanceMin)
-            .WhereIf(input.BeginningBalanceMax.HasValue, x => x.BeginningBalance <= input.BeginningBalanceMax)
-            .WhereIf(input.EndingBalanceMin.HasValue, x => x.EndingBalance >= input.EndingBalanceMin)
-            .WhereIf(input.EndingBalanceMax.HasValue, x => x.EndingBalance <= input.EndingBalanceMax)
-            .WhereIf(input.IncomeTotalMin.HasValue, x => x.IncomeTotal >= input.IncomeTotalMin)
-            .WhereIf(input.IncomeTotalMax.HasValue, x => x.IncomeTotal <= input.IncomeTotalMax)
-            .WhereIf(input.ExpenseTotalMin.HasValue, x => x.ExpenseTotal >= input.ExpenseTotalMin)
-            .WhereIf(input.ExpenseTotalMax.HasValue, x => x.ExpenseTotal <= input.ExpenseTotalMax)
-            .WhereIf(input.BalanceMin.HasValue, x => x.Balance >= input.BalanceMin)
-            .WhereIf(input.BalanceMax.HasValue, x => x.Balance <= input.BalanceMax)
-            .WhereIf(input.StatementType.HasValue, x => x.StatementType == input.StatementType)
-            .WhereIf(input.StatementResult.HasValue, x => x.StatementResult == input.StatementResult)
-            .WhereIf(!string.IsNullOrWhiteSpace(input.ResultRemark), x => x.ResultRemark.Contains(input.ResultRemark))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Description), x => x.Description.Contains(input.Description))
-            .WhereIf(input.StatementDateMin.HasValue, x => x.StatementDate >= input.StatementDateMin)
-            .WhereIf(input.StatementDateMax.HasValue, x => x.StatementDate <= input.StatementDateMax);
-    }
 }
 
 public class StatementItemAppService
@@ -125,27 +93,12 @@ public class StatementItemAppService
         return DbContext.GetPaymentMethodLookupAsync(input);
     }
 
+    /// <summary>
+    /// Besides the filters by name: a matched item has a voucher, an unmatched one has none.
+    /// </summary>
     protected override IQueryable<StatementItem> ApplyFilter(IQueryable<StatementItem> query, GetStatementItemsInput input)
     {
-        return query
-            .WhereIf(input.StatementId.HasValue, x => x.StatementId == input.StatementId)
-            .WhereIf(input.AccountDateMin.HasValue, x => x.AccountDate >= input.AccountDateMin)
-            .WhereIf(input.AccountDateMax.HasValue, x => x.AccountDate <= input.AccountDateMax)
-            .WhereIf(input.TransactionDateMin.HasValue, x => x.TransactionDate >= input.TransactionDateMin)
-            .WhereIf(input.TransactionDateMax.HasValue, x => x.TransactionDate <= input.TransactionDateMax)
-            .WhereIf(input.VoucherId.HasValue, x => x.VoucherId == input.VoucherId)
-            .WhereIf(!string.IsNullOrWhiteSpace(input.VoucherNumber), x => x.VoucherNumber.Contains(input.VoucherNumber))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.TransactionNumber), x => x.TransactionNumber.Contains(input.TransactionNumber))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Summary), x => x.Summary.Contains(input.Summary))
-            .WhereIf(input.DebitAmountMin.HasValue, x => x.DebitAmount >= input.DebitAmountMin)
-            .WhereIf(input.DebitAmountMax.HasValue, x => x.DebitAmount <= input.DebitAmountMax)
-            .WhereIf(input.CreditAmountMin.HasValue, x => x.CreditAmount >= input.CreditAmountMin)
-            .WhereIf(input.CreditAmountMax.HasValue, x => x.CreditAmount <= input.CreditAmountMax)
-            .WhereIf(input.BalanceMin.HasValue, x => x.Balance >= input.BalanceMin)
-            .WhereIf(input.BalanceMax.HasValue, x => x.Balance <= input.BalanceMax)
-            .WhereIf(input.TransactionOperatorId.HasValue, x => x.TransactionOperatorId == input.TransactionOperatorId)
-            .WhereIf(input.TransactionMethodId.HasValue, x => x.TransactionMethodId == input.TransactionMethodId)
-            .WhereIf(input.VoucherCategoryId.HasValue, x => x.VoucherCategoryId == input.VoucherCategoryId)
+        return base.ApplyFilter(query, input)
             .WhereIf(input.BankMatchingStatus == BankMatchingStatusOptionTypeEnum.Matched, x => x.VoucherId != null)
             .WhereIf(input.BankMatchingStatus == BankMatchingStatusOptionTypeEnum.Unmatched, x => x.VoucherId == null);
     }

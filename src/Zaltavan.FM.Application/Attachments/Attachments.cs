@@ -25,18 +25,4 @@ public class AttachmentsAppService
         : base(dbContext, mapper)
     {
     }
-
-    protected override IQueryable<Attachment> ApplyFilter(IQueryable<Attachment> query, GetAttachmentsInput input)
-    {
-        return query
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Name), x => x.Name.Contains(input.Name))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Description), x => x.Description.Contains(input.Description))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.EntityType), x => x.EntityType.Contains(input.EntityType))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.EntityId), x => x.EntityId.Contains(input.EntityId))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Group), x => x.Group.Contains(input.Group))
-            .WhereIf(input.FileId.HasValue, x => x.FileId == input.FileId)
-            .WhereIf(input.DisplayOrderMin.HasValue, x => x.DisplayOrder >= input.DisplayOrderMin)
-            .WhereIf(input.DisplayOrderMax.HasValue, x => x.DisplayOrder <= input.DisplayOrderMax)
-            .WhereIf(!string.IsNullOrWhiteSpace(input.MimeType), x => x.MimeType.Contains(input.MimeType));
-    }
 }

@@ -42,14 +42,6 @@ public class AccountBookChargeItemMappingsAppService
         return ToDtoWithNavigationProperties(await WithNavigationProperties().FirstAsync(x => x.Id == id));
     }
 
-    protected override IQueryable<AccountBookChargeItemMapping> ApplyFilter(
-        IQueryable<AccountBookChargeItemMapping> query, GetAccountBookChargeItemMappingsInput input)
-    {
-        return query
-            .WhereIf(input.IsMain.HasValue, x => x.IsMain == input.IsMain)
-            .WhereIf(input.ChargeItemId.HasValue, x => x.ChargeItemId == input.ChargeItemId);
-    }
-
     private IQueryable<AccountBookChargeItemMapping> WithNavigationProperties()
     {
         return DbContext.AccountBookChargeItemMappings.Include(x => x.AccountBook).Include(x => x.ChargeItem);

@@ -24,18 +24,4 @@ public class ChargeCategoryAppService
         : base(dbContext, mapper)
     {
     }
-
-    protected override IQueryable<ChargeCategory> ApplyFilter(IQueryable<ChargeCategory> query, GetChargeCategoriesInput input)
-    {
-        return query
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Name), x => x.Name.Contains(input.Name))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Alias), x => x.Alias.Contains(input.Alias))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.DisplayName), x => x.DisplayName.Contains(input.DisplayName))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Code), x => x.Code.Contains(input.Code))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Description), x => x.Description.Contains(input.Description))
-            .WhereIf(input.ChargeType.HasValue, x => x.ChargeType == input.ChargeType)
-            .WhereIf(input.DisplayOrderMin.HasValue, x => x.DisplayOrder >= input.DisplayOrderMin)
-            .WhereIf(input.DisplayOrderMax.HasValue, x => x.DisplayOrder <= input.DisplayOrderMax)
-            .WhereIf(input.IsActive.HasValue, x => x.IsActive == input.IsActive);
-    }
 }

@@ -70,39 +70,6 @@ public class ChargeItemAppService
         return DbContext.GetChargeCategoryLookupAsync(input);
     }
 
-    protected override IQueryable<ChargeItem> ApplyFilter(IQueryable<ChargeItem> query, GetChargeItemsInput input)
-    {
-        return query
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Name), x => x.Name.Contains(input.Name))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Alias), x => x.Alias.Contains(input.Alias))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.SerialNumber), x => x.SerialNumber.Contains(input.SerialNumber))
-            .WhereIf(input.ChargeType.HasValue, x => x.ChargeType == input.ChargeType)
-            .WhereIf(input.ChargeDateMin.HasValue, x => x.ChargeDate >= input.ChargeDateMin)
-            .WhereIf(input.ChargeDateMax.HasValue, x => x.ChargeDate <= input.ChargeDateMax)
-            .WhereIf(input.AccruedMin.HasValue, x => x.Accrued >= input.AccruedMin)
-            .WhereIf(input.AccruedMax.HasValue, x => x.Accrued <= input.AccruedMax)
-            .WhereIf(input.ActualMin.HasValue, x => x.Actual >= input.ActualMin)
-            .WhereIf(input.ActualMax.HasValue, x => x.Actual <= input.ActualMax)
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Description), x => x.Description.Contains(input.Description))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.TransactionNumber), x => x.TransactionNumber.Contains(input.TransactionNumber))
-            .WhereIf(input.TransactionTimeMin.HasValue, x => x.TransactionTime >= input.TransactionTimeMin)
-            .WhereIf(input.TransactionTimeMax.HasValue, x => x.TransactionTime <= input.TransactionTimeMax)
-            .WhereIf(input.IsAccountChecked.HasValue, x => x.IsAccountChecked == input.IsAccountChecked)
-            .WhereIf(input.AccountCheckingTimeMin.HasValue, x => x.AccountCheckingTime >= input.AccountCheckingTimeMin)
-            .WhereIf(input.AccountCheckingTimeMax.HasValue, x => x.AccountCheckingTime <= input.AccountCheckingTimeMax)
-            .WhereIf(!string.IsNullOrWhiteSpace(input.AccountCheckingNotes), x => x.AccountCheckingNotes.Contains(input.AccountCheckingNotes))
-            .WhereIf(input.PayerId.HasValue, x => x.PayerId == input.PayerId)
-            .WhereIf(input.PayeeId.HasValue, x => x.PayeeId == input.PayeeId)
-            .WhereIf(input.OperatorId.HasValue, x => x.OperatorId == input.OperatorId)
-            .WhereIf(input.VerifierId.HasValue, x => x.VerifierId == input.VerifierId)
-            .WhereIf(input.CashierId.HasValue, x => x.CashierId == input.CashierId)
-            .WhereIf(input.ClerkId.HasValue, x => x.ClerkId == input.ClerkId)
-            .WhereIf(input.AccountingSupervisorId.HasValue, x => x.AccountingSupervisorId == input.AccountingSupervisorId)
-            .WhereIf(input.NegativeId.HasValue, x => x.NegativeId == input.NegativeId)
-            .WhereIf(input.PaymentMethodId.HasValue, x => x.PaymentMethodId == input.PaymentMethodId)
-            .WhereIf(input.ChargeCategoryId.HasValue, x => x.ChargeCategoryId == input.ChargeCategoryId);
-    }
-
     /// <summary>
     /// Links the item to the posted account books and attaches the posted files (EntityType "ChargeItem"),
     /// each one once.

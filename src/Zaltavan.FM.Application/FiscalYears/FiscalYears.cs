@@ -24,18 +24,4 @@ public class FiscalYearsAppService
         : base(dbContext, mapper)
     {
     }
-
-    protected override IQueryable<FiscalYear> ApplyFilter(IQueryable<FiscalYear> query, GetFiscalYearsInput input)
-    {
-        return query
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Name), x => x.Name.Contains(input.Name))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Alias), x => x.Alias.Contains(input.Alias))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.DisplayName), x => x.DisplayName.Contains(input.DisplayName))
-            .WhereIf(!string.IsNullOrWhiteSpace(input.Code), x => x.Code.Contains(input.Code))
-            .WhereIf(input.StartDateMin.HasValue, x => x.StartDate >= input.StartDateMin)
-            .WhereIf(input.StartDateMax.HasValue, x => x.StartDate <= input.StartDateMax)
-            .WhereIf(input.EndDateMin.HasValue, x => x.EndDate >= input.EndDateMin)
-            .WhereIf(input.EndDateMax.HasValue, x => x.EndDate <= input.EndDateMax)
-            .WhereIf(input.IsActive.HasValue, x => x.IsActive == input.IsActive);
-    }
 }
