@@ -8,6 +8,7 @@ using Zaltavan.FM.Charges;
 using Zaltavan.FM.FiscalYears;
 using Zaltavan.FM.Payments;
 using Zaltavan.FM.Shared;
+using Zaltavan.FM.Users;
 
 namespace Zaltavan.FM;
 
@@ -93,5 +94,12 @@ public class FMListController : Controller
         [FromQuery] ChargeCategoryLookupRequestDto input, [FromServices] IChargeItemAppService service)
     {
         return service.GetChargeCategoryLookupAsync(input);
+    }
+
+    [HttpGet("users")]
+    public Task<PagedResultDto<LookupDto<Guid>>> GetUserLookupAsync(
+        [FromQuery] LookupRequestDto input, [FromServices] IAppUserAppService service)
+    {
+        return service.GetLookupAsync(input);
     }
 }

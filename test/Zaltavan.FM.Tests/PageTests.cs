@@ -93,9 +93,10 @@ public class PageTests : IClassFixture<FMWebApplicationFactory>
     }
 
     [Fact]
-    public async Task The_lookup_dialog_shows_the_current_pick()
+    public async Task The_lookup_dialog_shows_the_current_pick_and_users_are_looked_up_by_name()
     {
         Assert.Contains("Cash", await _client.GetStringAsync("/Shared/Select2?currentId=1&currentDisplayName=Cash"));
+        Assert.Equal("Administrator", Assert.Single(await _client.GetListAsync("/api/fm/users?Filter=admin")).GetProperty("displayName").GetString());
     }
 
     private async Task CreateAsync(string url, params (string, string)[] fields)

@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Volo.Abp.DependencyInjection;
+using Volo.Abp.Application.Dtos;
 using Volo.Abp.Identity;
+using Zaltavan.FM.Shared;
 
 namespace Zaltavan.FM.Users;
 
@@ -17,5 +21,15 @@ public class AppUserAppService : IAppUserAppService, ITransientDependency
     public Task<IdentityUserDto> GetAsync(Guid id)
     {
         return Task.FromResult(_identityUserLookup.FindById(id));
+    }
+
+    public Task<PagedResultDto<LookupDto<Guid>>> GetLookupAsync(LookupRequestDto input)
+    {
+        var users = _identityUserLookup.GetList()
+            .WhereIf(!string.IsNullOrWhiteSpace(input.Filter), x => x.Name.Contains(input.Filter, StringComparison.OrdinalIgnoreCase))
+            .Select(x => new LookupDto<Guid> { Id = x.Id, DisplayName = x.Name })
+            .ToList();
+        return Task.FromResult(new PagedResultDto<LookupDto<Guid>>(users.Count,
+            users.Skip(input.SkipCount).Take(input.MaxResultCount).ToList()));
     }
 }
