@@ -1,4 +1,3 @@
-using System.Linq;
 using AutoMapper;
 using Volo.Abp.DependencyInjection;
 
