@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using AutoMapper;
@@ -25,6 +26,12 @@ public abstract class FMCrudAppService<TEntity, TDto, TCreateDto, TUpdateDto, TG
         DbContext = dbContext;
         Mapper = mapper;
     }
+
+    /// <summary>
+    /// The input's properties less the paging ones, found once per input type.
+    /// </summary>
+    private static readonly PropertyInfo[] FilterProperties = typeof(TGetListInput).GetProperties()
+        .Where(p => typeof(PagedResultRequestDto).GetProperty(p.Name) == null).ToArray();
 
     protected FMDbContext DbContext { get; }
 
@@ -63,7 +70,7 @@ public abstract class FMCrudAppService<TEntity, TDto, TCreateDto, TUpdateDto, TG
     protected virtual IQueryable<TEntity> ApplyFilter(IQueryable<TEntity> query, TGetListInput input)
     {
         var entity = Expression.Parameter(typeof(TEntity));
-        foreach (var filter in typeof(TGetListInput).GetProperties().Where(p => !typeof(PagedResultRequestDto).GetProperties().Any(x => x.Name == p.Name)))
+        foreach (var filter in FilterProperties)
         {
             var value = filter.GetValue(input);
             var property = typeof(TEntity).GetProperty(Regex.Replace(filter.Name, "(Min|Max)$", string.Empty));
