@@ -90,8 +90,8 @@ namespace Zaltavan.FM.Web.Pages.ChargeItems
                 .Cast<ChargeType>()
                 .Select(d => new { Id = (int)d, Name = L[$"Enum:ChargeType:" + (int)d] }).ToList();
 
-            // The current charge type is passed as the selected item so the dropdown opens on it.
-            ChargeTypeSelectList = new SelectList(chargeTypes, "Id", "Name", chargeTypes.FirstOrDefault(x => x.Id == (int)ChargeItem.ChargeType));
+            // The current charge type's Id is passed as the selected value so the dropdown opens on it.
+            ChargeTypeSelectList = new SelectList(chargeTypes, "Id", "Name", chargeTypes.FirstOrDefault(x => x.Id == (int)ChargeItem.ChargeType)?.Id);
 
 
             var input = new GetAccountBookChargeItemMappingsInput();

@@ -41,7 +41,7 @@ namespace Zaltavan.FM.Web.Pages.Statements
             .Select(d => new { Id = (int)d, Name = L["Enum:StatementResult:" + ((int)d).ToString()] }).ToList();
             // Preselects the statement's current result. FirstOrDefault gives null when no value
             // matches, and then nothing is selected.
-            StatementResultSelectList = new SelectList(lsStatementResult, "Id", "Name", lsStatementResult.FirstOrDefault(x=>x.Id == (int)Statement.StatementResult));
+            StatementResultSelectList = new SelectList(lsStatementResult, "Id", "Name", lsStatementResult.FirstOrDefault(x=>x.Id == (int)Statement.StatementResult)?.Id);
         }
 
         public async Task<IActionResult> OnPostAsync()
